@@ -1,0 +1,9 @@
+using Tao.OpenGl;
+
+namespace main
+{
+    class highscore
+    {
+
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using Tao.OpenGl;
+
+namespace main
+{
+    public class level10_class : level_class
+    {
+        public int detail = 10;
+        public static int max_detail = 100;
+        public static int min_detail = 10;
+
+        public level10_class(int num, int level_difficulty)
+            : base(num, level_difficulty)
+        {
+            grid = new grid9(this, 750000);
+            grid.dropSpeed = (int)Math.Round(7.5e6 / (level_difficulty * 0.75));
+
+            bg_texture = new texture("level10\\frogger.png", Gl.GL_LINEAR);
+            level_desc = "Dodging Traffic";
+            level_para = "" +
+                "It's kind of like\n" +
+                "frogger.";
+
+            level_goal_desc = "Just get 1 line";
+            lines_required = 1;
+        }
+
+
+        protected override void draw_bg()
+        {
+            if (fps > 60 && detail < max_detail)
+                detail++;
+            else if (fps < 30 && detail >= min_detail)
+                detail--;
+
+            Gl.glPushMatrix();
+            Gl.glPushAttrib(Gl.GL_CURRENT_BIT | Gl.GL_POLYGON_STIPPLE_BIT | Gl.GL_PIXEL_MODE_BIT | Gl.GL_LIGHTING_BIT | Gl.GL_FOG_BIT | Gl.GL_DEPTH_BUFFER_BIT | Gl.GL_ACCUM_BUFFER_BIT | Gl.GL_STENCIL_BUFFER_BIT | Gl.GL_VIEWPORT_BIT);
+            Gl.glEnable(Gl.GL_DEPTH_TEST);
+            Gl.glDisable(Gl.GL_TEXTURE_2D);
+            Gl.glLoadIdentity();
+
+            Gl.glPopAttrib();
+            Gl.glPopMatrix();
+
+        }
+    }
+}
