@@ -1,6 +1,6 @@
 using System;
 using Tao.OpenGl;
-using Tao.Glut;
+using Tao.FreeGlut;
 
 namespace main
 {
@@ -66,7 +66,7 @@ namespace main
 			foreach(string str2 in str.Split('\n'))
 			{
 				Gl.glPushMatrix();
-				Gl.glCallLists(str2.Length,Gl.GL_UNSIGNED_BYTE,str2);
+				Gl.glCallLists(str2.Length,Gl.GL_UNSIGNED_BYTE,System.Text.Encoding.ASCII.GetBytes(str2));
 				Gl.glPopMatrix();
 				Gl.glTranslated(0,20,0);
 			}
@@ -95,7 +95,7 @@ namespace main
 			foreach(string str2 in str.Split('\n'))
 			{
 				Gl.glPushMatrix();
-				Gl.glCallLists(str2.Length,Gl.GL_UNSIGNED_BYTE,str2);
+				Gl.glCallLists(str2.Length,Gl.GL_UNSIGNED_BYTE,System.Text.Encoding.ASCII.GetBytes(str2));
 				Gl.glPopMatrix();
 				Gl.glTranslated(0,20,0);
 			}

@@ -1,10 +1,10 @@
 using Tao.OpenGl;
-using Tao.Glut;
+using Tao.FreeGlut;
 using System.Drawing.Imaging;
 
 namespace main
 {
-	class main
+	class main_class
 	{
 		static string version = "v2.2.0";
 

@@ -1,5 +1,5 @@
 using Tao.OpenGl;
-using Tao.Glut;
+using Tao.FreeGlut;
 
 
 namespace main

@@ -2,7 +2,7 @@ namespace main
 {
 	using System;
 	using Tao.OpenGl;
-	using Tao.Glut;
+	using Tao.FreeGlut;
 
 	public class tetris_class
 	{
@@ -45,6 +45,7 @@ namespace main
 		}
 
 		public void Resize (int newx, int newy) {
+			Gl.glViewport(0, 0, newx, newy);
 		}
 
 		public void checkKeys()
@@ -128,6 +129,7 @@ namespace main
 			{
 				if(now - keytimers[2] > timeout)
 				{
+					keytimers[2] = now;
 					level.lines = level.lines_required;
 					Console.WriteLine("Cheating past level {0}...",level_number);
 				}

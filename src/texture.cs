@@ -15,7 +15,7 @@ namespace main
 	{
 			Bitmap textureImage;
 
-			textureImage = new System.Drawing.Bitmap("textures\\"+filename);
+			textureImage = new System.Drawing.Bitmap(("textures\\"+filename).Replace('\\', System.IO.Path.DirectorySeparatorChar));
 			System.Drawing.Rectangle rectangle = new Rectangle(0, 0, textureImage.Width, textureImage.Height);
 
 			this.width = textureImage.Width;
@@ -42,7 +42,7 @@ namespace main
 	{
 		Bitmap textureImage;
 
-		textureImage = new System.Drawing.Bitmap("textures\\"+filename);
+		textureImage = new System.Drawing.Bitmap(("textures\\"+filename).Replace('\\', System.IO.Path.DirectorySeparatorChar));
 		System.Drawing.Rectangle rectangle = new Rectangle(0, 0, textureImage.Width, textureImage.Height);
 
 		this.width = textureImage.Width;

@@ -208,6 +208,7 @@ namespace main
                 frame_queue.Dequeue();
             fps = frame_queue.Count;
        
+            draw_bg();
 
             draw_status();
 

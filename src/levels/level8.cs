@@ -15,7 +15,7 @@ namespace main
         public level8_class(int num, int level_difficulty)
             : base(num, level_difficulty)
         {
-            grid = new grid_class(this);
+            grid = new grid8(this);
 
             grid.dropSpeed = (int)Math.Round(5.0e6 / (level_difficulty * 0.75));
 
@@ -41,6 +41,7 @@ namespace main
             draw_bg();
 
             float yrot = ((float)(DateTime.Now.Ticks - yrotticks) / 100000.0f);
+            ((figure8)grid.piece).setFront(Math.Cos(yrot * Math.PI / 180.0) >= 0);
             Gl.glPushMatrix();
 
             draw_status();
