@@ -189,6 +189,8 @@ namespace main
 		[Test]
 		public void the_next_piece_comes_in_on_landing_and_the_status_prints_every_character()
 		{
+			//blank glyphs are 16 pixels wide, 10 apart; fonts that earlier tests left open keep no lists to hide a missing glyph
+			Gl.glDeleteLists(1, 1 << 20);
 			level_class level = new level4_class(1, 1);
 			figure next = level.grid.next;
 			level.grid.piece.gridy = 18;
@@ -197,9 +199,6 @@ namespace main
 			Assert.AreSame(next, level.grid.piece);
 			Assert.AreNotSame(next, level.grid.next);
 
-			//blank glyphs are 16 pixels wide, 10 apart; fonts that earlier tests left open keep no lists to hide a missing glyph
-			Gl.glDeleteLists(1, 1 << 20);
-			level = new level4_class(1, 1);
 			play.frame(level);
 			Assert.AreEqual(10 * 27 + 16, lit_pixels(9, 0), "Level 1: Worst case scenario");
 			Assert.AreEqual(10 * 4 + 16, lit_pixels(333, 220), "Next:");
@@ -289,10 +288,8 @@ namespace main
 			tetris.KeySpecialDown(2, 0, 0);
 			Assert.AreEqual("Cheating past level 1...\n", play.printed(delegate {
 				tetris.checkKeys();
-				tetris.level.lines = 0;
 				tetris.checkKeys();
 			}));
-			tetris.level.lines = tetris.level.lines_required;
 			tetris.Display();
 			Assert.AreEqual(2, tetris.level_number);
 		}
