@@ -265,9 +265,9 @@ public class figure
 	{
 		if(clockwise)
 		{
+			rotate_pos = (rotate_pos + 1) % max_rotate;
 			foreach(square_class s in this.points)
 			{
-				rotate_pos++;
 				int temp = s.x;
 				s.x = s.y * -1;
 				s.y = temp;
@@ -275,10 +275,9 @@ public class figure
 		}
 		else
 		{
+			rotate_pos = (rotate_pos + 3) % max_rotate;
 			foreach(square_class s in this.points)
 			{
-				rotate_pos += 3;
-
 				int temp = s.x;
 				s.x = s.y * -1;
 				s.y = temp;
@@ -298,14 +297,14 @@ public class figure
 		{
 			if(direction == RotateDirection.ClockWise)
 			{
-				if(this.rotate_pos == 2 && this.max_rotate == 2)
+				if(this.rotate_pos == 1 && this.max_rotate == 2)
 					this.rt(false);
 				else
 					this.rt(true);
 			}
 			else
 			{
-				if(this.rotate_pos == 2 && this.max_rotate == 2)
+				if(this.rotate_pos == 0 && this.max_rotate == 2)
 					this.rt(true);
 				else
 					this.rt(false);
@@ -317,14 +316,14 @@ public class figure
 		{
 			if(direction == RotateDirection.ClockWise) 
 			{
-				if(this.rotate_pos == 2 && this.max_rotate == 2)
+				if(this.rotate_pos == 0 && this.max_rotate == 2)
 					this.rt(true);
 				else
 					this.rt(false);
 			}
 			else
 			{
-				if (this.rotate_pos == 2 && this.max_rotate == 2)
+				if (this.rotate_pos == 1 && this.max_rotate == 2)
 					this.rt(false);
 				else
 					this.rt(true);

@@ -50,7 +50,7 @@ namespace main
 		public void print(int x, int y, string str, int charSet)
 		{
 			Gl.glPushMatrix();
-			Gl.glPushAttrib(Gl.GL_TEXTURE_2D | Gl.GL_DEPTH_TEST | Gl.GL_BLEND);
+			Gl.glPushAttrib(Gl.GL_ENABLE_BIT);
 			if(charSet > 1)
 				charSet = 1;
 			this.color.set();
@@ -77,7 +77,7 @@ namespace main
 		public void print(int x, float x_scale, int y, float y_scale, string str, int charSet)
 		{
 			Gl.glPushMatrix();
-			Gl.glPushAttrib(Gl.GL_TEXTURE_2D | Gl.GL_DEPTH_TEST | Gl.GL_BLEND);
+			Gl.glPushAttrib(Gl.GL_ENABLE_BIT);
 			Gl.glEnable(Gl.GL_TEXTURE_2D);
 			Gl.glDisable(Gl.GL_DEPTH_TEST);
 			Gl.glEnable(Gl.GL_BLEND);

@@ -148,6 +148,30 @@ namespace main
 			start = play.cells(piece);
 			play.press(tetris, 101);
 			Assert.AreEqual(start, play.cells(piece));
+
+			//I, S and Z switch between two positions whichever way they turn
+			piece = grid.piece = new figure(FigureType.I, grid);
+			piece.gridy = 10;
+			start = play.cells(piece);
+			play.press(tetris, 101);
+			turned = play.cells(piece);
+			Assert.AreEqual("4,10 4,9 4,11 4,12 ", turned);
+			play.press(tetris, 107);
+			Assert.AreEqual(start, play.cells(piece));
+			play.press(tetris, 107);
+			Assert.AreEqual(turned, play.cells(piece));
+			play.press(tetris, 101);
+			Assert.AreEqual(start, play.cells(piece));
+			grid.square[4, 9].full = true;
+			play.press(tetris, 107);
+			grid.square[4, 9].full = false;
+			play.press(tetris, 107);
+			Assert.AreEqual(turned, play.cells(piece));
+			grid.square[3, 10].full = true;
+			play.press(tetris, 101);
+			grid.square[3, 10].full = false;
+			play.press(tetris, 101);
+			Assert.AreEqual(start, play.cells(piece));
 		}
 
 		[Test]
@@ -202,6 +226,21 @@ namespace main
 			play.frame(level);
 			Assert.AreEqual(10 * 27 + 16, lit_pixels(9, 0), "Level 1: Worst case scenario");
 			Assert.AreEqual(10 * 4 + 16, lit_pixels(333, 220), "Next:");
+
+			//printing leaves depth test, blending and texturing as it found them
+			Gl.glEnable(Gl.GL_DEPTH_TEST);
+			Gl.glDisable(Gl.GL_BLEND);
+			Gl.glDisable(Gl.GL_TEXTURE_2D);
+			font_class font = new font_class();
+			font.print(10, 430, "Score: 0", 1);
+			Assert.AreEqual("TrueFalseFalse", enabled());
+			font.print(10, 1, 4, 1, "Level 1", 0);
+			Assert.AreEqual("TrueFalseFalse", enabled());
+		}
+
+		static string enabled()
+		{
+			return "" + Gl.glIsEnabled(Gl.GL_DEPTH_TEST) + Gl.glIsEnabled(Gl.GL_BLEND) + Gl.glIsEnabled(Gl.GL_TEXTURE_2D);
 		}
 
 		static int lit_pixels(int y, int from_x)
