@@ -53,83 +53,83 @@ namespace main
 			long timeout = (long) 20000000.0 / 10;
 			long now = DateTime.Now.Ticks;
 	
-			if(keys[104] == true)
+			if(keys[Glut.GLUT_KEY_PAGE_UP] == true)
 			{
 			}
 
-			if(keys[107] == true)
+			if(keys[Glut.GLUT_KEY_END] == true)
 			{
-				if(now - keytimers[107] > timeout)
+				if(now - keytimers[Glut.GLUT_KEY_END] > timeout)
 				{
-					keytimers[107] = now;
+					keytimers[Glut.GLUT_KEY_END] = now;
 					level.grid.piece.Rotate(RotateDirection.CounterClockWise);
 				}
 			}
 
-			if(keys[106] == true)
+			if(keys[Glut.GLUT_KEY_HOME] == true)
 			{
 			}
 			
-			if(keys[105] == true)
+			if(keys[Glut.GLUT_KEY_PAGE_DOWN] == true)
 			{
-				if(now - keytimers[105] > timeout)
+				if(now - keytimers[Glut.GLUT_KEY_PAGE_DOWN] > timeout)
 				{
-					keytimers[105] = now;
+					keytimers[Glut.GLUT_KEY_PAGE_DOWN] = now;
 					level.grid.piece.Rotate(RotateDirection.ClockWise);
 				}
 			}
 
-			if(keys[101] == true) //rotate
+			if(keys[Glut.GLUT_KEY_UP] == true) //rotate
 			{
-				if(now - keytimers[101] > timeout)
+				if(now - keytimers[Glut.GLUT_KEY_UP] > timeout)
 				{
-					keytimers[101] = now;
+					keytimers[Glut.GLUT_KEY_UP] = now;
 					level.grid.piece.Rotate(RotateDirection.ClockWise);
 				}
 			}
 			
-			if(keys[100] == true) //move to left
+			if(keys[Glut.GLUT_KEY_LEFT] == true) //move to left
 			{
-				if(now - keytimers[100] > timeout * 0.66)
+				if(now - keytimers[Glut.GLUT_KEY_LEFT] > timeout * 0.66)
 				{
-					keytimers[100] = now;
+					keytimers[Glut.GLUT_KEY_LEFT] = now;
 					level.grid.piece.Move(MoveDirection.Left);
 				}
 			}
 			
-			if(keys[103] == true) //move downwards faster
+			if(keys[Glut.GLUT_KEY_DOWN] == true) //move downwards faster
 			{
-				if(now - keytimers[103] > timeout / 2)
+				if(now - keytimers[Glut.GLUT_KEY_DOWN] > timeout / 2)
 				{
-					keytimers[103] = now;
+					keytimers[Glut.GLUT_KEY_DOWN] = now;
 					if(level.grid.piece.Move(MoveDirection.Down) == true)
 						level.grid.dropTimer = now;
 				}
 			}
 
-			if(keys[102] == true)
+			if(keys[Glut.GLUT_KEY_RIGHT] == true)
 			{
-				if(now - keytimers[102] > timeout * 0.66)
+				if(now - keytimers[Glut.GLUT_KEY_RIGHT] > timeout * 0.66)
 				{
-					keytimers[102] = now;
+					keytimers[Glut.GLUT_KEY_RIGHT] = now;
 					level.grid.piece.Move(MoveDirection.Right);
 				}
 			}
 
-			if(keys[1] == true) //go from 2d to 3d
+			if(keys[Glut.GLUT_KEY_F1] == true) //go from 2d to 3d
 			{
-				if(now - keytimers[1] > timeout)
+				if(now - keytimers[Glut.GLUT_KEY_F1] > timeout)
 				{
-					keytimers[1] = now;
+					keytimers[Glut.GLUT_KEY_F1] = now;
 					level.draw3d = !level.draw3d;
 				}
 			}
 
-			if(keys[2] == true) //jump to next level
+			if(keys[Glut.GLUT_KEY_F2] == true) //jump to next level
 			{
-				if(now - keytimers[2] > timeout)
+				if(now - keytimers[Glut.GLUT_KEY_F2] > timeout)
 				{
-					keytimers[2] = now;
+					keytimers[Glut.GLUT_KEY_F2] = now;
 					level.lines = level.lines_required;
 					Console.WriteLine("Cheating past level {0}...",level_number);
 				}

@@ -108,17 +108,17 @@ namespace main
 			tetris_class tetris = play.game();
 			grid_class grid = tetris.level.grid;
 			figure piece = grid.piece = new figure(FigureType.O, grid);
-			play.press(tetris, 100);
+			play.press(tetris, Glut.GLUT_KEY_LEFT);
 			Assert.AreEqual(3, piece.gridx);
 			for (int i = 0; i < 7; i++)
-				play.press(tetris, 102);
+				play.press(tetris, Glut.GLUT_KEY_RIGHT);
 			Assert.AreEqual(8, piece.gridx);
 			grid.square[7, 1].full = true;
-			play.press(tetris, 100);
+			play.press(tetris, Glut.GLUT_KEY_LEFT);
 			Assert.AreEqual(8, piece.gridx);
 
 			grid.dropTimer = 0;
-			play.press(tetris, 103);
+			play.press(tetris, Glut.GLUT_KEY_DOWN);
 			Assert.AreEqual(1, piece.gridy);
 			Assert.Greater(grid.dropTimer, 0);
 		}
@@ -131,46 +131,46 @@ namespace main
 			figure piece = grid.piece = new figure(FigureType.T, grid);
 			piece.gridy = 5;
 			string start = play.cells(piece);
-			play.press(tetris, 101);
+			play.press(tetris, Glut.GLUT_KEY_UP);
 			string turned = play.cells(piece);
 			Assert.AreEqual("4,5 4,4 4,6 3,5 ", turned);
-			play.press(tetris, 107);
+			play.press(tetris, Glut.GLUT_KEY_END);
 			Assert.AreEqual(start, play.cells(piece));
-			play.press(tetris, 105);
+			play.press(tetris, Glut.GLUT_KEY_PAGE_DOWN);
 			Assert.AreEqual(turned, play.cells(piece));
 
-			play.press(tetris, 107);
+			play.press(tetris, Glut.GLUT_KEY_END);
 			grid.square[4, 4].full = true;
-			play.press(tetris, 101);
+			play.press(tetris, Glut.GLUT_KEY_UP);
 			Assert.AreEqual(start, play.cells(piece));
 
 			piece = grid.piece = new figure(FigureType.O, grid);
 			start = play.cells(piece);
-			play.press(tetris, 101);
+			play.press(tetris, Glut.GLUT_KEY_UP);
 			Assert.AreEqual(start, play.cells(piece));
 
 			//I, S and Z switch between two positions whichever way they turn
 			piece = grid.piece = new figure(FigureType.I, grid);
 			piece.gridy = 10;
 			start = play.cells(piece);
-			play.press(tetris, 101);
+			play.press(tetris, Glut.GLUT_KEY_UP);
 			turned = play.cells(piece);
 			Assert.AreEqual("4,10 4,9 4,11 4,12 ", turned);
-			play.press(tetris, 107);
+			play.press(tetris, Glut.GLUT_KEY_END);
 			Assert.AreEqual(start, play.cells(piece));
-			play.press(tetris, 107);
+			play.press(tetris, Glut.GLUT_KEY_END);
 			Assert.AreEqual(turned, play.cells(piece));
-			play.press(tetris, 101);
+			play.press(tetris, Glut.GLUT_KEY_UP);
 			Assert.AreEqual(start, play.cells(piece));
 			grid.square[4, 9].full = true;
-			play.press(tetris, 107);
+			play.press(tetris, Glut.GLUT_KEY_END);
 			grid.square[4, 9].full = false;
-			play.press(tetris, 107);
+			play.press(tetris, Glut.GLUT_KEY_END);
 			Assert.AreEqual(turned, play.cells(piece));
 			grid.square[3, 10].full = true;
-			play.press(tetris, 101);
+			play.press(tetris, Glut.GLUT_KEY_UP);
 			grid.square[3, 10].full = false;
-			play.press(tetris, 101);
+			play.press(tetris, Glut.GLUT_KEY_UP);
 			Assert.AreEqual(start, play.cells(piece));
 		}
 
@@ -313,9 +313,9 @@ namespace main
 		public void f1_switches_between_the_3d_and_the_2d_view()
 		{
 			tetris_class tetris = play.game();
-			play.press(tetris, 1);
+			play.press(tetris, Glut.GLUT_KEY_F1);
 			Assert.IsFalse(tetris.level.draw3d);
-			play.press(tetris, 1);
+			play.press(tetris, Glut.GLUT_KEY_F1);
 			Assert.IsTrue(tetris.level.draw3d);
 		}
 
@@ -323,8 +323,8 @@ namespace main
 		public void f2_held_skips_one_level_a_press()
 		{
 			tetris_class tetris = play.game();
-			tetris.KeySpecialUp(2, 0, 0);
-			tetris.KeySpecialDown(2, 0, 0);
+			tetris.KeySpecialUp(Glut.GLUT_KEY_F2, 0, 0);
+			tetris.KeySpecialDown(Glut.GLUT_KEY_F2, 0, 0);
 			Assert.AreEqual("Cheating past level 1...\n", play.printed(delegate {
 				tetris.checkKeys();
 				tetris.checkKeys();
