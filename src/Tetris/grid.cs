@@ -93,7 +93,7 @@ namespace main
         //draw the grid
         public virtual void draw()
         {
-            Gl.glPushAttrib(4083); //backup state
+            Gl.glPushAttrib(Gl.GL_CURRENT_BIT | Gl.GL_POINT_BIT | Gl.GL_POLYGON_STIPPLE_BIT | Gl.GL_PIXEL_MODE_BIT | Gl.GL_LIGHTING_BIT | Gl.GL_FOG_BIT | Gl.GL_DEPTH_BUFFER_BIT | Gl.GL_ACCUM_BUFFER_BIT | Gl.GL_STENCIL_BUFFER_BIT | Gl.GL_VIEWPORT_BIT); //backup state
 
 
 
@@ -120,8 +120,8 @@ namespace main
             Gl.glEnable(Gl.GL_DEPTH_TEST);
             Gl.glBlendFunc(Gl.GL_SRC_ALPHA, Gl.GL_ONE_MINUS_SRC_ALPHA);
             //draw the grid
-            for (int y = 0; y < 20; y++)
-                for (int x = 0; x < 10; x++)
+            for (int y = 0; y < sizey; y++)
+                for (int x = 0; x < sizex; x++)
                     if (square[x, y].full)
                     {
                         square[x, y].x = x;

@@ -127,7 +127,7 @@ namespace main
 
         protected void draw_board()
         {
-            Gl.glPushAttrib(4083);
+            Gl.glPushAttrib(Gl.GL_CURRENT_BIT | Gl.GL_POINT_BIT | Gl.GL_POLYGON_STIPPLE_BIT | Gl.GL_PIXEL_MODE_BIT | Gl.GL_LIGHTING_BIT | Gl.GL_FOG_BIT | Gl.GL_DEPTH_BUFFER_BIT | Gl.GL_ACCUM_BUFFER_BIT | Gl.GL_STENCIL_BUFFER_BIT | Gl.GL_VIEWPORT_BIT);
             Gl.glEnable(Gl.GL_TEXTURE_2D);
             Gl.glDisable(Gl.GL_DEPTH_TEST);
             Gl.glDisable(Gl.GL_BLEND);

@@ -58,7 +58,7 @@ namespace main
             else if (fps < 30 && num >= 10)
                 num--;
             Gl.glPushMatrix();
-            Gl.glPushAttrib(4081);
+            Gl.glPushAttrib(Gl.GL_CURRENT_BIT | Gl.GL_POLYGON_STIPPLE_BIT | Gl.GL_PIXEL_MODE_BIT | Gl.GL_LIGHTING_BIT | Gl.GL_FOG_BIT | Gl.GL_DEPTH_BUFFER_BIT | Gl.GL_ACCUM_BUFFER_BIT | Gl.GL_STENCIL_BUFFER_BIT | Gl.GL_VIEWPORT_BIT);
             Gl.glEnable(Gl.GL_DEPTH_TEST);
             Gl.glDisable(Gl.GL_TEXTURE_2D);
             Gl.glLoadIdentity();
