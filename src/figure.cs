@@ -218,7 +218,7 @@ public class figure
 			int x = s.x + this.gridx;
 			int y = s.y + this.gridy;
 			this.parent_grid.square[x, y] = s;
-			this.parent_grid.square[x, y].color = new color((float) (this.parent_grid.square[x, y].color.red*.9), (float) (this.parent_grid.square[x, y].color.green*.9), (float) (this.parent_grid.square[x, y].color.blue*.9), (float) (this.parent_grid.square[x, y].color.alpha));
+			this.parent_grid.square[x, y].color = new color((float) (this.parent_grid.square[x, y].color.red*.9), (float) (this.parent_grid.square[x, y].color.green*.9), (float) (this.parent_grid.square[x, y].color.blue*.9), this.parent_grid.square[x, y].color.alpha);
 		}
 	}
 

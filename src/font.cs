@@ -20,7 +20,7 @@ namespace main
 			for(int i = 0; i < 256; i++)
 			{
 				float xoffset = (float)(i % 16) / 16.0f;
-				float yoffset = (float)((i / 16) / 16.0f);
+				float yoffset = (i / 16) / 16.0f;
 
 				Gl.glNewList(font_list + i,Gl.GL_COMPILE);
 				Gl.glBegin(Gl.GL_QUADS);

@@ -81,7 +81,7 @@ namespace main
 
                 if (lines > 3)
                 {
-                    Gl.glColor4ub(star[num - loop - 1].r, (byte)star[num - loop - 1].g, (byte)star[num - loop - 1].b, 255);
+                    Gl.glColor4ub(star[num - loop - 1].r, star[num - loop - 1].g, star[num - loop - 1].b, 255);
                     Gl.glBegin(Gl.GL_QUADS);
                     Gl.glTexCoord2f(0, 0);
                     Gl.glVertex3f(-1, -1, 0f);
@@ -95,7 +95,7 @@ namespace main
                 }
                 Gl.glRotatef(spin, 0, 0, 1);
                 /* Assign A Color */
-                Gl.glColor4ub(star[loop].r, star[loop].g, (byte)star[loop].b, 255);
+                Gl.glColor4ub(star[loop].r, star[loop].g, star[loop].b, 255);
 
                 /* Draw The Star */
                 Gl.glBegin(Gl.GL_QUADS);

@@ -31,8 +31,7 @@ namespace main
                 }
 
                 tempsquare.full = true;
-                color color = new color(1.0f, 1.0f, 1.0f, 0.95f);
-                tempsquare.color = color;
+                tempsquare.color = new color(1.0f, 1.0f, 1.0f, 0.95f);
                 tempsquare.texture_id = ice_block.gl_id;
                 tempsquare.invinsible = true;
 

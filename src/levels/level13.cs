@@ -94,7 +94,7 @@ namespace main
             }
             else
             {
-                float[] ambient = { Convert.ToSingle(light * 2), Convert.ToSingle(light), Convert.ToSingle(light), 1.0f };
+                float[] ambient = { light * 2, light, light, 1.0f };
                 light *= newlight_ratio;
 
                 float value = 50/darkness;
