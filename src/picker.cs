@@ -18,14 +18,14 @@ namespace main
 			rnd = new Random();
 		}
 
-		private double get_probability(int blocknum)
+		private double get_probability(int levelnum)
 		{
-			if(blocknum == 0)
+			if(levelnum == 0)
 				return level_probability[0];
-			else if(blocknum < level_max_number - 1)
-				return level_probability[blocknum] - level_probability[blocknum-1];
+			else if(levelnum < level_max_number - 1)
+				return level_probability[levelnum] - level_probability[levelnum-1];
 			else
-				return 1-level_probability[blocknum-1];
+				return 1-level_probability[levelnum-1];
 		}
 
 		private int pick() {

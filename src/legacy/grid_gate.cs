@@ -11,9 +11,8 @@ namespace main
         private int gate_height = 10;
         private color dark = new color(0.1f, 0.1f, 0.1f, 1.0f);
 
-        private texture classic_block = new texture("\\square_invinsible.png");
+        private texture gate_block = new texture("\\square_invinsible.png");
 
-        //delay_gate_move now corresponds to special_event
         public grid_gate(level_class parent, long special) : base(parent, special)
         {
             timer = DateTime.Now.Ticks;
@@ -25,7 +24,7 @@ namespace main
                 {
                     square[x, gate_height].full = true;
                     square[x, gate_height].color = dark;
-                    square[x, gate_height].texture_id = classic_block.gl_id;
+                    square[x, gate_height].texture_id = gate_block.gl_id;
                     square[x, gate_height].invinsible = true;
                 }
             }
@@ -51,7 +50,7 @@ namespace main
         public override void close()
         {
             base.close();
-            classic_block.close();
+            gate_block.close();
         }
 
         protected override void destroyLine(int line)
