@@ -311,7 +311,6 @@ public class figure
 			}
 
 		}
-		this.rotate_pos = this.rotate_pos % this.max_rotate;
 		if(!this.CanMove())
 		{
 			if(direction == RotateDirection.ClockWise) 
